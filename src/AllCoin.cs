@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AllCoin : MonoBehaviour
+{
+    public Text coinText;
+
+    private void Awake()
+    {
+        GameControl.OnGetAllCoin += delegate
+        {
+            OnEnable();
+        };
+    }
+
+    private void OnEnable()
+    {
+        string text = string.Empty + GameControl.TotalCoinNum;
+        if (base.name.Equals("startCoin"))
+        {
+            text += "+";
+        }
+        coinText.text = text;
+    }
+}

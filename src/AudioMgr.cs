@@ -1,0 +1,126 @@
+using System;
+using UnityEngine;
+
+public class AudioMgr : MonoBehaviour
+{
+    private static AudioMgr _instance;
+
+    private bool isEnableSound = true;
+
+    private bool m_isEnabeleMusic = true;
+
+    public AudioClip[] sound;
+
+    public AudioClip[] music;
+
+    public AudioSource audiosource;
+
+    public AudioSource musicsource;
+
+    public static string KEY_MUSIC = "music";
+
+    public static AudioMgr Instacne
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    public static event Action Event_StopMusic = delegate
+    {
+    };
+
+    private void Awake()
+    {
+        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+        _instance = this;
+        isEnableSound = ((PlayerPrefs.GetInt("Sound", 1) != 0) ? true : false);
+        musicsource.loop = true;
+        m_isEnabeleMusic = ((PlayerPrefs.GetInt(KEY_MUSIC, 1) != 0) ? true : false);
+    }
+
+    public void playAudio(AudioType type)
+    {
+        if (!isEnableSound)
+        {
+            return;
+        }
+        AudioClip audioClip = sound[(int)type];
+        if ((bool)audioClip)
+        {
+            audiosource.PlayOneShot(audioClip);
+        }
+    }
+
+    public void playMusic()
+    {
+        if (!m_isEnabeleMusic)
+        {
+            return;
+        }
+        if (!musicsource.isPlaying)
+        {
+            musicsource.clip = music[0];
+            musicsource.Play();
+        }
+    }
+
+    public void stopMusic()
+    {
+        musicsource.Pause();
+        AudioMgr.Event_StopMusic();
+    }
+
+    public bool EnableSound
+    {
+        get
+        {
+            return isEnableSound;
+        }
+    }
+
+    public bool isEnableMusic
+    {
+        get
+        {
+            return m_isEnabeleMusic;
+        }
+    }
+
+    public bool ChangeSoundEnabel()
+    {
+        isEnableSound = !isEnableSound;
+        saveState();
+        return isEnableSound;
+    }
+
+    public bool ChangeMusicEnable()
+    {
+        m_isEnabeleMusic = !m_isEnabeleMusic;
+        if (m_isEnabeleMusic)
+        {
+            playMusic();
+        }
+        else
+        {
+            stopMusic();
+        }
+        saveState();
+        return m_isEnabeleMusic;
+    }
+
+    private void saveState()
+    {
+        if (isEnableSound)
+        {
+            PlayerPrefs.SetInt("Sound", 1);
+        }
+        else
+        {
+            PlayerPrefs.SetInt("Sound", 0);
+        }
+        PlayerPrefs.SetInt(KEY_MUSIC, m_isEnabeleMusic ? 1 : 0);
+        PlayerPrefs.Save();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AutoRectCamera : MonoBehaviour
+{
+    private void Start()
+    {
+        Camera component = GetComponent<Camera>();
+        component.rect = new Rect(0f, 0f, (float)Screen.height / (float)Screen.width, 1f);
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BestScore : MonoBehaviour
+{
+    public Text bestScore;
+
+    private void Awake()
+    {
+        GameControl.OnGetBestScore += delegate
+        {
+            OnEnable();
+        };
+    }
+
+    private void OnEnable()
+    {
+        bestScore.text = "BEST " + GameControl.BestScore;
+    }
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class CameraMoving : MonoBehaviour
+{
+    private GameObject fllowGo;
+
+    private float stopY;
+
+    private float stopSY;
+
+    private float moveSpeed = 0.015f;
+
+    private Vector3 oSet = Vector3.zero;
+
+    private float maxAddNum = 0.05f;
+
+    private float minAddNum = -0.01f;
+
+    private bool isFirst = true;
+
+    private float stopMove = 2f;
+
+    private void Start()
+    {
+        fllowGo = GameObject.FindGameObjectWithTag("Player");
+        oSet = base.transform.localPosition - fllowGo.transform.localPosition;
+    }
+
+    public void doStop(float dt)
+    {
+        float num = fllowGo.transform.localPosition.y + oSet.y;
+        if (stopY != 0f)
+        {
+            if (stopY > stopMove)
+            {
+                num = stopMove - stopSY;
+                float arriveY = AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, base.gameObject.transform.localPosition.y + num, true);
+                stopSY += arriveY;
+                base.transform.localPosition += arriveY * Vector3.up;
+            }
+            else
+            {
+                base.transform.localPosition += AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, num, true) * Vector3.up;
+            }
+        }
+        else
+        {
+            stopY = num;
+            stopSY = 0f;
+        }
+    }
+
+    public void updateCamera(float dt)
+    {
+        float num = fllowGo.transform.localPosition.y + oSet.y;
+        base.transform.localPosition += AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, num) * Vector3.up;
+        isFirst = false;
+        stopY = 0f;
+    }
+
+    public void restart()
+    {
+        if (isFirst)
+        {
+            return;
+        }
+        base.transform.localPosition = new Vector3(0f, 0f, -10f);
+    }
+
+    public void addSpeed()
+    {
+        moveSpeed *= 1.1f;
+        if (moveSpeed > GameControl.Max_Move_Speed)
+        {
+            moveSpeed = GameControl.Max_Move_Speed;
+        }
+    }
+}

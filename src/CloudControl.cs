@@ -1,0 +1,32 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class CloudControl : MonoBehaviour
+{
+    public DOTweenAnimation doTween;
+
+    private SpriteRenderer sprite;
+
+    private void Start()
+    {
+        GameControl.onDisThunderEvent += delegate
+        {
+            recovder();
+        };
+        GameControl.onDoThunderEvent += delegate
+        {
+            doThunder();
+        };
+        sprite = GetComponent<SpriteRenderer>();
+    }
+
+    private void doThunder()
+    {
+        ShortcutExtensions43.DOColor(sprite, new Color(53f, 53f, 53f, 255f) / 255f, 3f).SetDelay(1f);
+    }
+
+    private void recovder()
+    {
+        ShortcutExtensions43.DOColor(sprite, new Color(255f, 255f, 255f, 255f) / 255f, 3f).SetDelay(1f);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class is empty. Purchases go through SyvezaAndroidIntface.purchaseProduct.
+/// </summary>
+public class InAppPurchaseIntface
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Season values.
+/// </summary>
+enum enum_Season
+{
+    spring,
+    summer,
+    fall,
+    winter,
+    rain
+}
