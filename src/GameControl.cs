@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using KMLKit;
 
 public class GameControl : MonoBehaviour {
 

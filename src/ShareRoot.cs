@@ -61,6 +61,6 @@ public class ShareRoot : MonoBehaviour
         RenderTexture.active = null;
         
         byte[] bytes = mTexture.EncodeToJPG();
-        KMLIntfaceMgr.shareImageByte(bytes,-1);
+        SYVEZAIntfaceMgr.shareImageByte(bytes,-1);
     }
 }
