@@ -44,6 +44,7 @@ public class MenuTests
         Assert.Contains("(Select) Selected", t.Do("tap Select"));
         Assert.Equal("monkey", t.scene.character.playerSprite.sprite.name);
         Assert.Contains("[ShopPanel] Cat <cat> <lock> score 500 coins 1000 [Pre] [Next] (Select) Unlock", t.Do("tap Next", "tap Next", "tap Next"));
+        Assert.Contains("[ShopPanel] Squirrel <squirrel> <lock> score 200 coins 300", t.Do("tap Pre"));
         Assert.Contains("BEST 0 20+", t.Do("tap Home"));
 
         t.Restart();

@@ -47,16 +47,28 @@ public class RunTests
         Assert.Equal(33.58f + 19.29f, t.scene.leftTree.trees[0].transform.localPosition.y, 2);
         Assert.Equal(33.58f + 19.29f, t.scene.rightTree.trees[0].transform.localPosition.y, 2);
 
-        GameObject[] leaves = TestGame.Tagged("Leaf");
-        var added = leaves.Select(l => l.transform.localPosition).Where(p => p.y > 25f).OrderBy(p => p.y).ToList();
-        Assert.True(added.Count >= 2);
-        Assert.True(added.Last().y >= camera + 30f);
-        for (int i = 0; i < added.Count; i++)
+        Assert.Contains(TestGame.Tagged("Leaf"), l => l.transform.localPosition.y >= camera + 30f);
+    }
+
+    [Fact]
+    public void LeavesComeInTurnOnBothTrunksAboveTheCamerasReachAndAboutHalfGetACoin()
+    {
+        using var t = new TestGame();
+        UnityEngine.Random.InitState(3);
+        t.StartRun();
+        t.Scroll(30);
+
+        var added = TestGame.Tagged("Leaf").Select(l => l.transform.localPosition).Where(p => p.y > 25f).OrderBy(p => p.y).ToList();
+        Assert.True(added.Count >= 6);
+        Assert.True(added.Last().y >= t.scene.camera.transform.localPosition.y + 30f);
+        for (int i = 1; i < added.Count; i++)
         {
-            Assert.Equal(i % 2 == 0 ? 6f : -6f, added[i].x);
-            Assert.InRange(added[i].y - (i == 0 ? 25f : added[i - 1].y), 9f, 13f);
+            Assert.Equal(-added[i - 1].x, added[i].x);
+            Assert.InRange(added[i].y - added[i - 1].y, 9f, 13f);
         }
-        foreach (GameObject coin in TestGame.Tagged("Coin"))
+        GameObject[] coins = TestGame.Tagged("Coin");
+        Assert.InRange(coins.Length, 1, added.Count - 1);
+        foreach (GameObject coin in coins)
         {
             Vector3 p = coin.transform.localPosition;
             Assert.Contains(added, l => l.x == p.x && p.y - l.y >= 3f && p.y - l.y <= 8f);

@@ -36,20 +36,12 @@ public class SeasonTests
         using var t = new TestGame();
         Random.InitState(7);
         t.StartRun();
-        void Scroll()
-        {
-            for (int i = 0; i < 30; i++)
-            {
-                t.scene.camera.transform.localPosition += Vector3.up * 3f;
-                t.Do("wait 0.05");
-            }
-        }
-        Scroll();
+        t.Scroll(30);
         Assert.Empty(TestGame.Tagged("Thunder"));
 
         t.Do("wait 30");
         Assert.True(GameControl.isThunder);
-        Scroll();
+        t.Scroll(30);
         GameObject[] lightning = TestGame.Tagged("Thunder");
         Assert.NotEmpty(lightning);
         var leaves = TestGame.Tagged("Leaf").Select(l => l.transform.localPosition).ToList();

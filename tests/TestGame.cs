@@ -51,6 +51,16 @@ public sealed class TestGame : IDisposable
     /// <summary>Starts a run past the tutorial and waits until it is live.</summary>
     public string StartRun() => Do("tap Start", "tap GetIt", "wait 0.2");
 
+    /// <summary>Raises the camera 3 a step, a few frames a step, as a climb would.</summary>
+    public void Scroll(int steps)
+    {
+        for (int i = 0; i < steps; i++)
+        {
+            scene.camera.transform.localPosition += Vector3.up * 3f;
+            Do("wait 0.05");
+        }
+    }
+
     public static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
 
     public void Dispose()
