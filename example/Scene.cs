@@ -41,7 +41,6 @@ public class Scene
         GameObject cameraObject = Make("Main Camera", null, 0f, 0f, -10f);
         cameraObject.tag = "MainCamera";
         scene.camera = cameraObject.AddComponent<Camera>();
-        scene.camera.orthographic = true;
         scene.camera.orthographicSize = 13f;
         cameraObject.AddComponent<CameraMoving>();
         cameraObject.AddComponent<AutoRectCamera>();

@@ -15,8 +15,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
-
         public int sortingOrder { get; set; }
 
         public bool isVisible { get; internal set; }
@@ -34,10 +32,9 @@ namespace UnityEngine
         public string text { get; set; } = string.Empty;
     }
 
+    /// <summary>An orthographic camera.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; }
-
         /// <summary>Half the view's height in world units.</summary>
         public float orthographicSize { get; set; } = 5f;
 
@@ -161,7 +158,5 @@ namespace UnityEngine
         private Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) => integers[name] = value;
-
-        public int GetInteger(string name) => integers.TryGetValue(name, out int value) ? value : 0;
     }
 }

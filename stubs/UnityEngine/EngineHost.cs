@@ -309,7 +309,7 @@ namespace UnityEngine
             Vector3 c = camera.transform.position;
             float halfHeight = camera.orthographicSize;
             float halfWidth = halfHeight * camera.aspect;
-            foreach (Renderer r in Active<Renderer>().Where(r => r.enabled))
+            foreach (Renderer r in Active<Renderer>())
             {
                 Vector3 p = r.transform.position;
                 bool inView = Math.Abs(p.x - c.x) <= halfWidth && Math.Abs(p.y - c.y) <= halfHeight;
