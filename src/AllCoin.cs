@@ -8,10 +8,12 @@ public class AllCoin : MonoBehaviour
 
     private void Awake()
     {
-        GameControl.OnGetAllCoin += delegate
-        {
-            OnEnable();
-        };
+        GameControl.OnGetAllCoin += OnEnable;
+    }
+
+    private void OnDestroy()
+    {
+        GameControl.OnGetAllCoin -= OnEnable;
     }
 
     private void OnEnable()

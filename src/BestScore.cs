@@ -7,10 +7,12 @@ public class BestScore : MonoBehaviour
 
     private void Awake()
     {
-        GameControl.OnGetBestScore += delegate
-        {
-            OnEnable();
-        };
+        GameControl.OnGetBestScore += OnEnable;
+    }
+
+    private void OnDestroy()
+    {
+        GameControl.OnGetBestScore -= OnEnable;
     }
 
     private void OnEnable()
