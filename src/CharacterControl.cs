@@ -116,7 +116,7 @@ public class CharacterControl : MonoBehaviour
             }
             tryDoSlow(curTimeP);
         }
-        if (m_statue == CharacterStatueEnum.Climb && Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (m_statue == CharacterStatueEnum.Climb && (Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended))
         {
             changeStatue(CharacterStatueEnum.Jump);
             doJump();

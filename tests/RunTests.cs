@@ -48,6 +48,12 @@ public class RunTests
         Assert.Equal(33.58f + 19.29f, t.scene.rightTree.trees[0].transform.localPosition.y, 2);
 
         Assert.Contains(TestGame.Tagged("Leaf"), l => l.transform.localPosition.y >= camera + 30f);
+
+        // A touch that the system cancels ends the climb with a jump, as a lifted finger does.
+        EngineHost.fingerCancelled = true;
+        t.Do("hold 0.1", "wait 0.3");
+        Assert.Equal(CharacterStatueEnum.Stay, t.scene.character.curStatue);
+        Assert.Equal(6f, Position(t).x, 3);
     }
 
     [Fact]

@@ -22,6 +22,9 @@ namespace UnityEngine
         /// <summary>Whether a finger is on the screen during the next frames.</summary>
         public static bool fingerDown;
 
+        /// <summary>Whether a finger that leaves the screen is taken by the system (a call, a gesture) rather than lifted.</summary>
+        public static bool fingerCancelled;
+
         internal static List<GameObject> objects = new List<GameObject>();
         internal static bool loaded;
         internal static List<Object> pendingDestroy = new List<Object>();
@@ -72,7 +75,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Input.NextFrame(fingerDown);
+            Input.NextFrame(fingerDown, fingerCancelled);
             List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour b in behaviours)
             {

@@ -28,7 +28,7 @@ namespace UnityEngine
         public TouchPhase phase { get; internal set; }
     }
 
-    /// <summary>One finger: Began for the frame it is put down, then Stationary; seen once as Ended when lifted.</summary>
+    /// <summary>One finger: Began for the frame it is put down, then Stationary; seen once as Ended when lifted, or as Canceled when the system takes it.</summary>
     public static class Input
     {
         private static bool wasDown;
@@ -45,10 +45,10 @@ namespace UnityEngine
             return touch;
         }
 
-        internal static void NextFrame(bool down)
+        internal static void NextFrame(bool down, bool cancelled)
         {
             touchCount = down || wasDown ? 1 : 0;
-            touch.phase = down ? (wasDown ? TouchPhase.Stationary : TouchPhase.Began) : TouchPhase.Ended;
+            touch.phase = down ? (wasDown ? TouchPhase.Stationary : TouchPhase.Began) : (cancelled ? TouchPhase.Canceled : TouchPhase.Ended);
             wasDown = down;
         }
     }
