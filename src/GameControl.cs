@@ -83,8 +83,7 @@ public class GameControl : MonoBehaviour {
         get { return m_highScore; }
     }
     /// <summary>
-    /// Every assignment raises OnGetAllCoin and persists the total at once. The end-of-run path in
-    /// Update writes the field directly and so raises no event.
+    /// Every assignment raises OnGetAllCoin and persists the total at once.
     /// </summary>
     public static int TotalCoinNum
     {
@@ -205,9 +204,7 @@ public class GameControl : MonoBehaviour {
                 PlayerPrefs.SetInt(GameControl.KEY_SAVE_HIGH_SCORE, m_highScore);
             }
             // The run's coins are added to the saved total only on death.
-            m_totalCoin += m_curGameCoin;
-            PlayerPrefs.SetInt(GameControl.KEY_SAVE_COIN,m_totalCoin);
-            PlayerPrefs.Save();
+            TotalCoinNum += m_curGameCoin;
 
         } else{
             if (characterMoving.isClambed)

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RunTests
@@ -159,6 +160,7 @@ public class RunTests
         Assert.True(score > 5);
 
         Assert.Contains($"[FinishPanel] SCORE {score} m [Home] [Restart] [Video] [Share]", t.Do("wait 1"));
+        Assert.Equal("6+", t.scene.ui.startPanel.transform.FindChild("startCoin").GetComponent<Text>().text);
         Assert.Equal(CharacterStatueEnum.Death, t.scene.character.curStatue);
         Assert.Contains($"BEST {score} 6+", t.Do("tap Home"));
         t.Restart();
