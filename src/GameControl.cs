@@ -15,8 +15,7 @@ public class GameControl : MonoBehaviour {
     public static bool isLanguageChinese = false;
     private static bool m_isThunder = false;
     /// <summary>
-    /// Each assignment raises the matching event, even when the value has not changed. startGame
-    /// writes the backing field directly, so resetting it there raises neither event.
+    /// Each assignment raises the matching event, even when the value has not changed.
     /// </summary>
     public static bool isThunder
     {
@@ -165,7 +164,7 @@ public class GameControl : MonoBehaviour {
         getACoin(m_curGameCoin);
         // The delay keeps Update from running game logic during the same frame as the restart.
         Invoke("setIngame", 0.1f);
-        m_isThunder = false;
+        isThunder = false;
         firstAtGoHome = true;
         // Scores and the line position use the same height units. For example, a best of 200 with
         // a start y of 2 puts the line at 197.

@@ -49,6 +49,11 @@ public class SeasonTests
         {
             Assert.Contains(leaves, l => l.x == p.x && l.y - p.y >= 1f && l.y - p.y <= 3f);
         }
+
+        // The next run starts out of thunder, and the clouds clear with it.
+        t.Do("hold 0.1", "wait 2.5", "tap Restart");
+        Assert.Contains("thunder=off", t.Do("show"));
+        Assert.Contains("cloud=1.00", t.Do("wait 4.2"));
     }
 
     [Fact]
