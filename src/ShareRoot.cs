@@ -61,6 +61,7 @@ public class ShareRoot : MonoBehaviour
         RenderTexture.active = null;
         
         byte[] bytes = mTexture.EncodeToJPG();
+        Destroy(mTexture);
         SYVEZAIntfaceMgr.shareImageByte(bytes,-1);
     }
 }

@@ -244,7 +244,11 @@ namespace UnityEngine
                 c.go.components.Remove(c);
                 return;
             }
-            var go = (GameObject)obj;
+            if (!(obj is GameObject go))
+            {
+                obj.destroyed = true;
+                return;
+            }
             go.transform.parent?.children.Remove(go.transform);
             DestroyTree(go);
         }
