@@ -39,7 +39,14 @@ public class RunTests
         float before = Position(t).y;
         t.game.Frames(0.2f, true);
         Assert.Equal(12 * 0.25f * 1.05f, Position(t).y - before, 2);
-        t.Do("wait 0.2", "hold 0.4", "wait 0.2", "hold 0.2", "wait 0.5");
+
+        // A touch that the system cancels ends the climb with a jump, as a lifted finger does.
+        EngineHost.fingerCancelled = true;
+        t.Do("wait 0.25");
+        Assert.Equal(CharacterStatueEnum.Stay, t.scene.character.curStatue);
+        Assert.Equal(-6f, Position(t).x, 3);
+        EngineHost.fingerCancelled = false;
+        t.Do("hold 0.4", "wait 0.2", "hold 0.2", "wait 0.5");
 
         Assert.Equal(-6f, Position(t).x, 3);
         Assert.True(Position(t).y > 25f);
@@ -49,12 +56,6 @@ public class RunTests
         Assert.Equal(33.58f + 19.29f, t.scene.rightTree.trees[0].transform.localPosition.y, 2);
 
         Assert.Contains(TestGame.Tagged("Leaf"), l => l.transform.localPosition.y >= camera + 30f);
-
-        // A touch that the system cancels ends the climb with a jump, as a lifted finger does.
-        EngineHost.fingerCancelled = true;
-        t.Do("hold 0.1", "wait 0.3");
-        Assert.Equal(CharacterStatueEnum.Stay, t.scene.character.curStatue);
-        Assert.Equal(6f, Position(t).x, 3);
     }
 
     [Fact]
