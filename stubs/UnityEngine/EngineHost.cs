@@ -14,7 +14,7 @@ namespace UnityEngine
     public static class EngineHost
     {
         /// <summary>Where PlayerPrefs and Player.log are kept.</summary>
-        public static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "game");
+        public static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "game");
 
         /// <summary>Lines that the device has shown since the host last cleared the list.</summary>
         public static List<string> screen = new List<string>();
