@@ -46,6 +46,7 @@ public class ShareComp : MonoBehaviour {
 
         // Encoded from the Texture2D copy, which survives after the render texture is destroyed.
         byte[] bytes = mTexture.EncodeToPNG();
+        Destroy(mTexture);
         File.WriteAllBytes(mFileName, bytes);
     }
 }
