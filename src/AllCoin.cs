@@ -19,7 +19,7 @@ public class AllCoin : MonoBehaviour
     private void OnEnable()
     {
         string text = string.Empty + GameControl.TotalCoinNum;
-        if (base.name.Equals("startCoin"))
+        if (name.Equals("startCoin"))
         {
             text += "+";
         }

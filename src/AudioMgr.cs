@@ -33,11 +33,11 @@ public class AudioMgr : MonoBehaviour
 
     private void Awake()
     {
-        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+        DontDestroyOnLoad(gameObject);
         _instance = this;
-        isEnableSound = ((PlayerPrefs.GetInt("Sound", 1) != 0) ? true : false);
+        isEnableSound = PlayerPrefs.GetInt("Sound", 1) != 0;
         musicsource.loop = true;
-        m_isEnabeleMusic = ((PlayerPrefs.GetInt(KEY_MUSIC, 1) != 0) ? true : false);
+        m_isEnabeleMusic = PlayerPrefs.GetInt(KEY_MUSIC, 1) != 0;
     }
 
     public void playAudio(AudioType type)
@@ -47,7 +47,7 @@ public class AudioMgr : MonoBehaviour
             return;
         }
         AudioClip audioClip = sound[(int)type];
-        if ((bool)audioClip)
+        if (audioClip)
         {
             audiosource.PlayOneShot(audioClip);
         }
@@ -69,7 +69,7 @@ public class AudioMgr : MonoBehaviour
     public void stopMusic()
     {
         musicsource.Pause();
-        AudioMgr.Event_StopMusic();
+        Event_StopMusic();
     }
 
     public bool EnableSound

@@ -5,7 +5,7 @@ public class AutoRectCamera : MonoBehaviour
     private void Start()
     {
         Camera component = GetComponent<Camera>();
-        component.rect = new Rect(0f, 0f, (float)Screen.height / (float)Screen.width, 1f);
+        component.rect = new Rect(0f, 0f, (float)Screen.height / Screen.width, 1f);
     }
 
     private void Update()

@@ -17,7 +17,7 @@ public class BezierUtils
         Vector3[] array = new Vector3[segmentNum];
         for (int i = 1; i <= segmentNum; i++)
         {
-            float t = (float)i / (float)segmentNum;
+            float t = (float)i / segmentNum;
             Vector3 value = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
             array[i - 1] = value;
         }

@@ -66,7 +66,7 @@ public class BgImageControl : MonoBehaviour
 
     private void updateNormal()
     {
-        if (!(curBg != bg1))
+        if (curBg == bg1)
         {
             if (curNormalDel < NormlDelay)
             {

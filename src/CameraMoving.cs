@@ -23,7 +23,7 @@ public class CameraMoving : MonoBehaviour
     private void Start()
     {
         fllowGo = GameObject.FindGameObjectWithTag("Player");
-        oSet = base.transform.localPosition - fllowGo.transform.localPosition;
+        oSet = transform.localPosition - fllowGo.transform.localPosition;
     }
 
     public void doStop(float dt)
@@ -34,13 +34,13 @@ public class CameraMoving : MonoBehaviour
             if (stopY > stopMove)
             {
                 num = stopMove - stopSY;
-                float arriveY = AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, base.gameObject.transform.localPosition.y + num, true);
+                float arriveY = AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, gameObject.transform.localPosition.y + num, true);
                 stopSY += arriveY;
-                base.transform.localPosition += arriveY * Vector3.up;
+                transform.localPosition += arriveY * Vector3.up;
             }
             else
             {
-                base.transform.localPosition += AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, num, true) * Vector3.up;
+                transform.localPosition += AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, num, true) * Vector3.up;
             }
         }
         else
@@ -53,7 +53,7 @@ public class CameraMoving : MonoBehaviour
     public void updateCamera(float dt)
     {
         float num = fllowGo.transform.localPosition.y + oSet.y;
-        base.transform.localPosition += AIMoving.getArriveY(dt, base.gameObject.transform.localPosition.y, num) * Vector3.up;
+        transform.localPosition += AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, num) * Vector3.up;
         isFirst = false;
         stopY = 0f;
     }
@@ -64,7 +64,7 @@ public class CameraMoving : MonoBehaviour
         {
             return;
         }
-        base.transform.localPosition = new Vector3(0f, 0f, -10f);
+        transform.localPosition = new Vector3(0f, 0f, -10f);
     }
 
     public void addSpeed()

@@ -59,8 +59,8 @@ public class CharacterControl : MonoBehaviour
 
     private void Start()
     {
-        m_rigidBody2d = base.transform.GetComponent<Rigidbody2D>();
-        m_box2d = base.transform.GetComponent<BoxCollider2D>();
+        m_rigidBody2d = transform.GetComponent<Rigidbody2D>();
+        m_box2d = transform.GetComponent<BoxCollider2D>();
     }
 
     public void setCharacter(int id)
@@ -77,8 +77,8 @@ public class CharacterControl : MonoBehaviour
         m_isClambed = false;
         reStatue();
         changeStatue(CharacterStatueEnum.Init);
-        base.transform.localPosition = new Vector3(oPosX, -6.2f, 10f);
-        base.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        transform.localPosition = new Vector3(oPosX, -6.2f, 10f);
+        gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
     }
 
     public void restart()
@@ -131,7 +131,7 @@ public class CharacterControl : MonoBehaviour
         {
             return;
         }
-        base.gameObject.transform.Translate(Vector3.up * moveSpeed * dt * addSpeedY);
+        gameObject.transform.Translate(Vector3.up * moveSpeed * dt * addSpeedY);
     }
 
     private void Jumping(float dt, float curTimeP)
@@ -151,19 +151,19 @@ public class CharacterControl : MonoBehaviour
         }
         else
         {
-            int num = (int)(m_curJumpTime / m_jumpingTime * (float)m_bezicount);
+            int num = (int)(m_curJumpTime / m_jumpingTime * m_bezicount);
             if (num > 0 && num < m_bezierList.Length)
             {
                 localPosition = m_bezierList[num];
             }
         }
-        base.gameObject.transform.localPosition = localPosition;
+        gameObject.transform.localPosition = localPosition;
     }
 
     private void doJump()
     {
-        Vector3 localPosition = base.gameObject.transform.localPosition;
-        base.gameObject.transform.localEulerAngles += new Vector3(0f, 180f, 0f);
+        Vector3 localPosition = gameObject.transform.localPosition;
+        gameObject.transform.localEulerAngles += new Vector3(0f, 180f, 0f);
         m_targetP = new Vector3(localPosition.x * -1f, localPosition.y, localPosition.z) + Vector3.up * treeSpace * Mathf.Tan(upAngle / 180f);
         m_bezierList = BezierUtils.GetBeizerList(localPosition, new Vector3(0f, m_targetP.y + 4f, localPosition.z), m_targetP, m_bezicount);
         AudioMgr.Instacne.playAudio(AudioType.jump);
@@ -187,7 +187,7 @@ public class CharacterControl : MonoBehaviour
 
     private void getACoin()
     {
-        CharacterControl.OnAddCoin(1);
+        OnAddCoin(1);
     }
 
     public void doDrop()
@@ -208,10 +208,10 @@ public class CharacterControl : MonoBehaviour
         }
         changeStatue(CharacterStatueEnum.Drop);
         Invoke("doDeath", 1f);
-        m_rigidBody2d = base.gameObject.AddComponent<Rigidbody2D>();
+        m_rigidBody2d = gameObject.AddComponent<Rigidbody2D>();
         m_rigidBody2d.gravityScale = 20f;
         m_box2d.isTrigger = true;
-        base.gameObject.transform.localEulerAngles = new Vector3(0f, base.gameObject.transform.localEulerAngles.y, 320f);
+        gameObject.transform.localEulerAngles = new Vector3(0f, gameObject.transform.localEulerAngles.y, 320f);
     }
 
     private void doThunder()
@@ -219,7 +219,7 @@ public class CharacterControl : MonoBehaviour
         if (m_statue != CharacterStatueEnum.Drop && m_statue != CharacterStatueEnum.Death && m_statue != CharacterStatueEnum.Thunder)
         {
             changeStatue(CharacterStatueEnum.Thunder);
-            base.gameObject.transform.localEulerAngles = new Vector3(0f, base.gameObject.transform.localEulerAngles.y, 320f);
+            gameObject.transform.localEulerAngles = new Vector3(0f, gameObject.transform.localEulerAngles.y, 320f);
             Invoke("doDropPlayer", 0.5f);
             AudioMgr.Instacne.playAudio(AudioType.ThunderDrop);
         }
@@ -233,9 +233,9 @@ public class CharacterControl : MonoBehaviour
 
     private void reStatue()
     {
-        UnityEngine.Object.Destroy(m_rigidBody2d);
+        Destroy(m_rigidBody2d);
         m_box2d.isTrigger = false;
-        base.gameObject.transform.localEulerAngles = Vector3.zero;
+        gameObject.transform.localEulerAngles = Vector3.zero;
     }
 
     private void tryAddSpeed(float curTimeP)

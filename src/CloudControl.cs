@@ -22,11 +22,11 @@ public class CloudControl : MonoBehaviour
 
     private void doThunder()
     {
-        ShortcutExtensions43.DOColor(sprite, new Color(53f, 53f, 53f, 255f) / 255f, 3f).SetDelay(1f);
+        sprite.DOColor(new Color(53f, 53f, 53f, 255f) / 255f, 3f).SetDelay(1f);
     }
 
     private void recovder()
     {
-        ShortcutExtensions43.DOColor(sprite, new Color(255f, 255f, 255f, 255f) / 255f, 3f).SetDelay(1f);
+        sprite.DOColor(new Color(255f, 255f, 255f, 255f) / 255f, 3f).SetDelay(1f);
     }
 }
