@@ -4,7 +4,7 @@ public class AIMoving
 {
     public static float arrivalDistance = 5f;
 
-    public static float slowDownDIstance = 1f;
+    public static float slowDownDistance = 1f;
 
     private static float min = 0.01f;
 

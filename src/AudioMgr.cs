@@ -7,7 +7,7 @@ public class AudioMgr : MonoBehaviour
 
     private bool isEnableSound = true;
 
-    private bool m_isEnabeleMusic = true;
+    private bool m_isEnableMusic = true;
 
     public AudioClip[] sound;
 
@@ -19,7 +19,7 @@ public class AudioMgr : MonoBehaviour
 
     public static string KEY_MUSIC = "music";
 
-    public static AudioMgr Instacne
+    public static AudioMgr Instance
     {
         get
         {
@@ -37,7 +37,7 @@ public class AudioMgr : MonoBehaviour
         _instance = this;
         isEnableSound = PlayerPrefs.GetInt("Sound", 1) != 0;
         musicsource.loop = true;
-        m_isEnabeleMusic = PlayerPrefs.GetInt(KEY_MUSIC, 1) != 0;
+        m_isEnableMusic = PlayerPrefs.GetInt(KEY_MUSIC, 1) != 0;
     }
 
     public void playAudio(AudioType type)
@@ -55,7 +55,7 @@ public class AudioMgr : MonoBehaviour
 
     public void playMusic()
     {
-        if (!m_isEnabeleMusic)
+        if (!m_isEnableMusic)
         {
             return;
         }
@@ -84,11 +84,11 @@ public class AudioMgr : MonoBehaviour
     {
         get
         {
-            return m_isEnabeleMusic;
+            return m_isEnableMusic;
         }
     }
 
-    public bool ChangeSoundEnabel()
+    public bool ChangeSoundEnable()
     {
         isEnableSound = !isEnableSound;
         saveState();
@@ -97,8 +97,8 @@ public class AudioMgr : MonoBehaviour
 
     public bool ChangeMusicEnable()
     {
-        m_isEnabeleMusic = !m_isEnabeleMusic;
-        if (m_isEnabeleMusic)
+        m_isEnableMusic = !m_isEnableMusic;
+        if (m_isEnableMusic)
         {
             playMusic();
         }
@@ -107,7 +107,7 @@ public class AudioMgr : MonoBehaviour
             stopMusic();
         }
         saveState();
-        return m_isEnabeleMusic;
+        return m_isEnableMusic;
     }
 
     private void saveState()
@@ -120,7 +120,7 @@ public class AudioMgr : MonoBehaviour
         {
             PlayerPrefs.SetInt("Sound", 0);
         }
-        PlayerPrefs.SetInt(KEY_MUSIC, m_isEnabeleMusic ? 1 : 0);
+        PlayerPrefs.SetInt(KEY_MUSIC, m_isEnableMusic ? 1 : 0);
         PlayerPrefs.Save();
     }
 }

@@ -12,7 +12,7 @@ public class BezierUtils
         return vector + num2 * p2;
     }
 
-    public static Vector3[] GetBeizerList(Vector3 startPoint, Vector3 controlPoint, Vector3 endPoint, int segmentNum)
+    public static Vector3[] GetBezierList(Vector3 startPoint, Vector3 controlPoint, Vector3 endPoint, int segmentNum)
     {
         Vector3[] array = new Vector3[segmentNum];
         for (int i = 1; i <= segmentNum; i++)

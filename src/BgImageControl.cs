@@ -20,9 +20,9 @@ public class BgImageControl : MonoBehaviour
 
     private int curIndexBg;
 
-    private float NormlDelay = 30f;
+    private float NormalDelay = 30f;
 
-    private float NormlFadeTime = 5f;
+    private float NormalFadeTime = 5f;
 
     private float ThunderDelay = 10f;
 
@@ -68,11 +68,11 @@ public class BgImageControl : MonoBehaviour
     {
         if (curBg == bg1)
         {
-            if (curNormalDel < NormlDelay)
+            if (curNormalDel < NormalDelay)
             {
                 curNormalDel += Time.deltaTime;
             }
-            else if (curNormalFade > NormlFadeTime)
+            else if (curNormalFade > NormalFadeTime)
             {
                 onNormalBgEnd();
             }
@@ -80,11 +80,11 @@ public class BgImageControl : MonoBehaviour
             {
                 if (!curIsStart)
                 {
-                    doPlayNomalBg();
+                    doPlayNormalBg();
                     curIsStart = true;
                 }
                 curNormalFade += Time.deltaTime;
-                curBg.color = new Color(1f, 1f, 1f, 1f - curNormalFade / NormlFadeTime);
+                curBg.color = new Color(1f, 1f, 1f, 1f - curNormalFade / NormalFadeTime);
             }
         }
     }
@@ -154,7 +154,7 @@ public class BgImageControl : MonoBehaviour
         stopParticle(enum_Season.rain);
     }
 
-    public void doPlayNomalBg()
+    public void doPlayNormalBg()
     {
         bg1.color = Color.white;
         thunderBg.color = Color.white;
@@ -224,7 +224,7 @@ public class BgImageControl : MonoBehaviour
 
     private void playAudio(enum_Season e)
     {
-        if (!AudioMgr.Instacne.isEnableMusic)
+        if (!AudioMgr.Instance.isEnableMusic)
         {
             return;
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CameraMoving : MonoBehaviour
 {
-    private GameObject fllowGo;
+    private GameObject followGo;
 
     private float stopY;
 
@@ -22,13 +22,13 @@ public class CameraMoving : MonoBehaviour
 
     private void Start()
     {
-        fllowGo = GameObject.FindGameObjectWithTag("Player");
-        oSet = transform.localPosition - fllowGo.transform.localPosition;
+        followGo = GameObject.FindGameObjectWithTag("Player");
+        oSet = transform.localPosition - followGo.transform.localPosition;
     }
 
     public void doStop(float dt)
     {
-        float num = fllowGo.transform.localPosition.y + oSet.y;
+        float num = followGo.transform.localPosition.y + oSet.y;
         if (stopY != 0f)
         {
             if (stopY > stopMove)
@@ -52,7 +52,7 @@ public class CameraMoving : MonoBehaviour
 
     public void updateCamera(float dt)
     {
-        float num = fllowGo.transform.localPosition.y + oSet.y;
+        float num = followGo.transform.localPosition.y + oSet.y;
         transform.localPosition += AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, num) * Vector3.up;
         isFirst = false;
         stopY = 0f;

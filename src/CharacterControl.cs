@@ -165,8 +165,8 @@ public class CharacterControl : MonoBehaviour
         Vector3 localPosition = gameObject.transform.localPosition;
         gameObject.transform.localEulerAngles += new Vector3(0f, 180f, 0f);
         m_targetP = new Vector3(localPosition.x * -1f, localPosition.y, localPosition.z) + Vector3.up * treeSpace * Mathf.Tan(upAngle / 180f);
-        m_bezierList = BezierUtils.GetBeizerList(localPosition, new Vector3(0f, m_targetP.y + 4f, localPosition.z), m_targetP, m_bezicount);
-        AudioMgr.Instacne.playAudio(AudioType.jump);
+        m_bezierList = BezierUtils.GetBezierList(localPosition, new Vector3(0f, m_targetP.y + 4f, localPosition.z), m_targetP, m_bezicount);
+        AudioMgr.Instance.playAudio(AudioType.jump);
     }
 
     private void OnCollisionEnter2D(Collision2D coll)
@@ -196,7 +196,7 @@ public class CharacterControl : MonoBehaviour
         {
             return;
         }
-        AudioMgr.Instacne.playAudio(AudioType.Drop);
+        AudioMgr.Instance.playAudio(AudioType.Drop);
         doDropPlayer();
     }
 
@@ -221,7 +221,7 @@ public class CharacterControl : MonoBehaviour
             changeStatue(CharacterStatueEnum.Thunder);
             gameObject.transform.localEulerAngles = new Vector3(0f, gameObject.transform.localEulerAngles.y, 320f);
             Invoke("doDropPlayer", 0.5f);
-            AudioMgr.Instacne.playAudio(AudioType.ThunderDrop);
+            AudioMgr.Instance.playAudio(AudioType.ThunderDrop);
         }
     }
 

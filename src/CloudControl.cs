@@ -11,7 +11,7 @@ public class CloudControl : MonoBehaviour
     {
         GameControl.onDisThunderEvent += delegate
         {
-            recovder();
+            recover();
         };
         GameControl.onDoThunderEvent += delegate
         {
@@ -25,7 +25,7 @@ public class CloudControl : MonoBehaviour
         sprite.DOColor(new Color(53f, 53f, 53f, 255f) / 255f, 3f).SetDelay(1f);
     }
 
-    private void recovder()
+    private void recover()
     {
         sprite.DOColor(new Color(255f, 255f, 255f, 255f) / 255f, 3f).SetDelay(1f);
     }

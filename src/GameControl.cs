@@ -67,7 +67,7 @@ public class GameControl : MonoBehaviour {
 
     private float m_curTime;
     private static int m_CurSelectPlayerID = 1;
-    private float oPalyerPosY;
+    private float oPlayerPosY;
     private static int m_highScore;
     private static int m_score;
     private static int m_totalCoin;
@@ -124,7 +124,7 @@ public class GameControl : MonoBehaviour {
         characterMoving = GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterControl>();
         CharacterControl.OnAddCoin += getACoin;
         cm = Camera.mainCamera.GetComponent<CameraMoving>();
-        AudioMgr.Instacne.playMusic();
+        AudioMgr.Instance.playMusic();
         // A stored 0 means no selection has been saved yet, so character 1 is used instead.
         m_CurSelectPlayerID = PlayerPrefs.GetInt(KEY_SAVE_SELECTED, 0);
         if (m_CurSelectPlayerID == 0)
@@ -156,7 +156,7 @@ public class GameControl : MonoBehaviour {
             leftT.restart();
             rightT.restart();
         }
-        oPalyerPosY = characterMoving.transform.localPosition.y;
+        oPlayerPosY = characterMoving.transform.localPosition.y;
         m_score = 0;
         m_curTime = totalTime;
         m_curGameCoin = 0;
@@ -171,7 +171,7 @@ public class GameControl : MonoBehaviour {
         if (m_highScore > 180)
         {
             bestScoreLine.SetActive(true);
-            bestScoreLine.transform.localPosition = new Vector3(0f, m_highScore - oPalyerPosY - 1, bestScoreLine.transform.localPosition.z);
+            bestScoreLine.transform.localPosition = new Vector3(0f, m_highScore - oPlayerPosY - 1, bestScoreLine.transform.localPosition.z);
         }
         else
             bestScoreLine.SetActive(false);
@@ -231,14 +231,14 @@ public class GameControl : MonoBehaviour {
         updateTree(fDeltaTime);
 
         float f = m_curTime / totalTime;
-        guiControl.udpateSlider(f);
+        guiControl.updateSlider(f);
         if (m_curTime <= 0){
             characterMoving.doDrop();
         }
 
         // The score is the highest height reached above the start, truncated to an integer.
         // Falling never lowers it.
-        int curScore = (int)(characterMoving.transform.localPosition.y - oPalyerPosY);
+        int curScore = (int)(characterMoving.transform.localPosition.y - oPlayerPosY);
         if (curScore > m_score) {
             m_score = curScore;
         }
@@ -253,7 +253,7 @@ public class GameControl : MonoBehaviour {
 
         guiControl.updateCoin(m_curGameCoin);
 
-        AudioMgr.Instacne.playAudio(AudioType.Coin);
+        AudioMgr.Instance.playAudio(AudioType.Coin);
     }
 
     private void doShare() {

@@ -6,7 +6,7 @@ public class GameUIControl : MonoBehaviour
     public Text CurGameCoin;
     public Slider slider;
     
-    public void udpateSlider(float f) {
+    public void updateSlider(float f) {
         // f is remaining stamina divided by its maximum, so it stays in the range 0 to 1.
         slider.value = f;
     }

@@ -34,7 +34,7 @@ public class MoveTreeControal : MonoBehaviour {
     /// This is static and shared by both trees. The highest leaf height is therefore common to both
     /// sides, and each tree's init resets it to 0.
     /// </summary>
-    private static float leafHight;
+    private static float leafHeight;
     /// <summary>
     /// This static flag alternates which tree adds the next leaf, so leaves zigzag between the left
     /// and right trunks.
@@ -71,7 +71,7 @@ public class MoveTreeControal : MonoBehaviour {
 
     private void init()
     {
-        leafHight = 0f;
+        leafHeight = 0f;
         for (int i = 0, length = trees.Length; i < length; i++)
         {
             Vector3 pos = trees[i].transform.localPosition;
@@ -104,8 +104,8 @@ public class MoveTreeControal : MonoBehaviour {
     }
 
     private void setHighestY(float posY) { 
-        if(leafHight < posY)
-            leafHight = posY;
+        if(leafHeight < posY)
+            leafHeight = posY;
     }
 
 	public void updateTree(CameraMoving cm ,float dt) {
@@ -161,9 +161,9 @@ public class MoveTreeControal : MonoBehaviour {
     {
         // A leaf is added only when the camera's top reach, its y plus 30, passes the highest
         // leaf. At most one leaf is added per frame.
-        if((minPosY* -1  + cm.transform.localPosition.y) > leafHight)
+        if((minPosY* -1  + cm.transform.localPosition.y) > leafHeight)
         {
-            float temp = leafHight + getRandomHeight();
+            float temp = leafHeight + getRandomHeight();
             setHighestY(temp);
             LeafSetPos tempP = getALeaf();
             GameObject g = tempP.gameObject;
@@ -273,7 +273,7 @@ public class MoveTreeControal : MonoBehaviour {
         }
         obj = Instantiate(obj) as GameObject;
         obj.transform.parent = this.transform;
-        obj.name = leafHight.ToString();
+        obj.name = leafHeight.ToString();
         result = obj.GetComponent<LeafSetPos>();
         result.MTC = this;
         leafList.Add(result);

@@ -6,16 +6,16 @@ using System.Security.Cryptography;
 /// </summary>
 public class SYVEZAIntfaceMgr
 {
-    private static SYVEZAIntfaceMgr _intance;
-    public static SYVEZAIntfaceMgr Intance
+    private static SYVEZAIntfaceMgr _instance;
+    public static SYVEZAIntfaceMgr Instance
     {
         get
         {
-            if (_intance == null)
+            if (_instance == null)
             {
-                _intance = new SYVEZAIntfaceMgr();
+                _instance = new SYVEZAIntfaceMgr();
             }
-            return _intance;
+            return _instance;
         }
     }
 

@@ -30,7 +30,7 @@ public class ShopManage : MonoBehaviour
     private void init()
     {
         nextBtn.onClick.AddListener(onNextClicked);
-        preBtn.onClick.AddListener(onPraClicked);
+        preBtn.onClick.AddListener(onPreClicked);
         SelectBtn.onClick.AddListener(onSelectClicked);
     }
 
@@ -69,7 +69,7 @@ public class ShopManage : MonoBehaviour
         showPlayer(pd);
     }
 
-    private void onPraClicked()
+    private void onPreClicked()
     {
         curShowPlayerId--;
         PlayerData pd = PlayerManager.Instance.getPlayerDataById(curShowPlayerId);

@@ -16,10 +16,10 @@ public class SttingPanel : MonoBehaviour {
         // Each change toggles the state instead of setting the value, so the toggle and audio
         // state must start in sync.
         MusicToggle.onValueChanged.AddListener(delegate(bool value) {
-         AudioMgr.Instacne.ChangeMusicEnable();
+         AudioMgr.Instance.ChangeMusicEnable();
         });
         soundToggle.onValueChanged.AddListener(delegate(bool value) {
-            AudioMgr.Instacne.ChangeSoundEnabel();
+            AudioMgr.Instance.ChangeSoundEnable();
         });
     }
     public void show()
@@ -30,8 +30,8 @@ public class SttingPanel : MonoBehaviour {
     {
         // Assigning isOn raises onValueChanged when the value differs, which flips the audio state
         // through the listeners added in Start.
-        MusicToggle.isOn = AudioMgr.Instacne.isEnableMusic;
-        soundToggle.isOn = AudioMgr.Instacne.EnableSound;
+        MusicToggle.isOn = AudioMgr.Instance.isEnableMusic;
+        soundToggle.isOn = AudioMgr.Instance.EnableSound;
     }
     public void OnHowToplayClicked()
     {
