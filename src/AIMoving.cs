@@ -16,30 +16,27 @@ public class AIMoving
 
     public static float getArriveY(float dt, float curPY, float targetPY, bool isStop = false)
     {
-        float num = 0f;
-        float num2 = targetPY - curPY;
-        if (num2 > 0f)
+        float moveY = 0f;
+        float distance = targetPY - curPY;
+        if (distance > 0f)
         {
-            if (num2 > 12f)
+            if (distance > 12f)
             {
-                num = maxSpeeds * (1.7f + (num2 - 12f)) * dt;
+                moveY = maxSpeeds * (1.7f + (distance - 12f)) * dt;
             }
-            else if (num2 > 7f)
+            else if (distance > 7f)
             {
-                num = maxSpeeds * 1.2f * dt;
+                moveY = maxSpeeds * 1.2f * dt;
             }
-            else if (num2 < 3f && isStop)
+            else if (distance < 3f && isStop)
             {
-                num = maxSpeeds * num2 / 3f * dt;
+                moveY = maxSpeeds * distance / 3f * dt;
             }
-            else if (num2 > maxSpeeds * dt)
+            else if (distance > maxSpeeds * dt)
             {
-                num = maxSpeeds * dt;
+                moveY = maxSpeeds * dt;
             }
         }
-        else
-        {
-        }
-        return num;
+        return moveY;
     }
 }

@@ -52,8 +52,8 @@ public class CameraMoving : MonoBehaviour
 
     public void updateCamera(float dt)
     {
-        float num = followGo.transform.localPosition.y + oSet.y;
-        transform.localPosition += AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, num) * Vector3.up;
+        float targetY = followGo.transform.localPosition.y + oSet.y;
+        transform.localPosition += AIMoving.getArriveY(dt, gameObject.transform.localPosition.y, targetY) * Vector3.up;
         isFirst = false;
         stopY = 0f;
     }

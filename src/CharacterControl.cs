@@ -92,12 +92,12 @@ public class CharacterControl : MonoBehaviour
     {
         Debug.Log("change statue::" + statue);
         m_statue = statue;
-        int num = (int)m_statue;
+        int animStatue = (int)m_statue;
         if (m_statue == CharacterStatueEnum.Death)
         {
-            num = 0;
+            animStatue = 0;
         }
-        anim.SetInteger("statue", num);
+        anim.SetInteger("statue", animStatue);
     }
 
     public void updateCharacter(float dt, float curTimeP)
@@ -151,10 +151,10 @@ public class CharacterControl : MonoBehaviour
         }
         else
         {
-            int num = (int)(m_curJumpTime / m_jumpingTime * m_bezicount);
-            if (num > 0 && num < m_bezierList.Length)
+            int index = (int)(m_curJumpTime / m_jumpingTime * m_bezicount);
+            if (index > 0 && index < m_bezierList.Length)
             {
-                localPosition = m_bezierList[num];
+                localPosition = m_bezierList[index];
             }
         }
         gameObject.transform.localPosition = localPosition;

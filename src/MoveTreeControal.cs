@@ -82,9 +82,9 @@ public class MoveTreeControal : MonoBehaviour {
         {
             for (int i = 0, length = RightLeafInitP.Length; i < length; i++)
             {
-                LeafSetPos tempP = getALeaf();
-                GameObject g = tempP.gameObject;
-                g.transform.localPosition = tempP.oPos + Vector3.up * RightLeafInitP[i];
+                LeafSetPos leaf = getALeaf();
+                GameObject g = leaf.gameObject;
+                g.transform.localPosition = leaf.oPos + Vector3.up * RightLeafInitP[i];
                 setHighestY(RightLeafInitP[i]);
             }
         }
@@ -92,9 +92,9 @@ public class MoveTreeControal : MonoBehaviour {
         {
             for (int i = 0, length = leftLeafInitP.Length; i < length; i++)
             {
-                LeafSetPos tempP = getALeaf();
-                GameObject g = tempP.gameObject;
-                g.transform.localPosition = tempP.oPos + Vector3.up * leftLeafInitP[i];
+                LeafSetPos leaf = getALeaf();
+                GameObject g = leaf.gameObject;
+                g.transform.localPosition = leaf.oPos + Vector3.up * leftLeafInitP[i];
                 setHighestY(leftLeafInitP[i]);
             }
         }
@@ -140,14 +140,14 @@ public class MoveTreeControal : MonoBehaviour {
 
     private void toUp(GameObject[] list ,int index) {
         GameObject lowberObj = null;
-        int temp = index - 1;
+        int previous = index - 1;
         // The previous trunk wraps around, so for index 0 it is the last one. This relies on the
         // array being ordered bottom to top in a cycle.
         if (index == 0) {
-            temp = list.Length - 1;
+            previous = list.Length - 1;
         }
-        lowberObj = list[temp];
-        list[index].transform.localPosition = list[temp].transform.localPosition + Vector3.up * spaceY;
+        lowberObj = list[previous];
+        list[index].transform.localPosition = list[previous].transform.localPosition + Vector3.up * spaceY;
 
     }
 
@@ -163,13 +163,13 @@ public class MoveTreeControal : MonoBehaviour {
         // leaf. At most one leaf is added per frame.
         if((minPosY* -1  + cm.transform.localPosition.y) > leafHeight)
         {
-            float temp = leafHeight + getRandomHeight();
-            setHighestY(temp);
-            LeafSetPos tempP = getALeaf();
-            GameObject g = tempP.gameObject;
-            g.transform.localPosition = tempP.oPos + Vector3.up * temp;
+            float leafY = leafHeight + getRandomHeight();
+            setHighestY(leafY);
+            LeafSetPos leaf = getALeaf();
+            GameObject g = leaf.gameObject;
+            g.transform.localPosition = leaf.oPos + Vector3.up * leafY;
             leafAddRight = !leafAddRight;
-            addCoin(tempP);
+            addCoin(leaf);
         }
     }
 
@@ -334,14 +334,14 @@ public class MoveTreeControal : MonoBehaviour {
         // thunder mode is on and a run is active.
         if (Random.Range(0f, 1f) < 0.5f)
             return;
-        GameObject tempObj = getNextLeaf(obj);
-        if (tempObj != null)
+        GameObject nextLeaf = getNextLeaf(obj);
+        if (nextLeaf != null)
         {
             GameObject g = getAThunder();
             // The thunder sits 1 to 3 units below the leaf spawned after the one that became
             // visible. If that leaf is not in the list, IndexOf returns -1 and the first leaf is
             // used.
-            g.transform.localPosition = tempObj.transform.localPosition - Vector3.up * Random.Range(1f, 3f);
+            g.transform.localPosition = nextLeaf.transform.localPosition - Vector3.up * Random.Range(1f, 3f);
         }
     }
 
