@@ -4,8 +4,7 @@ public class AutoRectCamera : MonoBehaviour
 {
     private void Start()
     {
-        Camera component = GetComponent<Camera>();
-        component.rect = new Rect(0f, 0f, (float)Screen.height / Screen.width, 1f);
+        GetComponent<Camera>().rect = new Rect(0f, 0f, (float)Screen.height / Screen.width, 1f);
     }
 
     private void Update()

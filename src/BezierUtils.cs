@@ -18,8 +18,7 @@ public class BezierUtils
         for (int i = 1; i <= segmentNum; i++)
         {
             float t = (float)i / segmentNum;
-            Vector3 value = CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
-            points[i - 1] = value;
+            points[i - 1] = CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
         }
         return points;
     }

@@ -144,7 +144,6 @@ public class BgImageControl : MonoBehaviour
         thunderBg.sortingOrder = 0;
         bg1.color = Color.white;
         thunderBg.color = Color.white;
-        DOTweenAnimation component = thunderBg.transform.GetComponent<DOTweenAnimation>();
         if (GameControl.isInGame)
         {
             seasonTextSp.transform.localPosition = Vector3.up * 20f;

@@ -230,8 +230,7 @@ public class GameControl : MonoBehaviour {
 
         updateTree(fDeltaTime);
 
-        float f = m_curTime / totalTime;
-        guiControl.updateSlider(f);
+        guiControl.updateSlider(m_curTime / totalTime);
         if (m_curTime <= 0){
             characterMoving.doDrop();
         }

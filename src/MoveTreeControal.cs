@@ -83,8 +83,7 @@ public class MoveTreeControal : MonoBehaviour {
             for (int i = 0, length = RightLeafInitP.Length; i < length; i++)
             {
                 LeafSetPos leaf = getALeaf();
-                GameObject g = leaf.gameObject;
-                g.transform.localPosition = leaf.oPos + Vector3.up * RightLeafInitP[i];
+                leaf.transform.localPosition = leaf.oPos + Vector3.up * RightLeafInitP[i];
                 setHighestY(RightLeafInitP[i]);
             }
         }
@@ -93,8 +92,7 @@ public class MoveTreeControal : MonoBehaviour {
             for (int i = 0, length = leftLeafInitP.Length; i < length; i++)
             {
                 LeafSetPos leaf = getALeaf();
-                GameObject g = leaf.gameObject;
-                g.transform.localPosition = leaf.oPos + Vector3.up * leftLeafInitP[i];
+                leaf.transform.localPosition = leaf.oPos + Vector3.up * leftLeafInitP[i];
                 setHighestY(leftLeafInitP[i]);
             }
         }
@@ -139,14 +137,12 @@ public class MoveTreeControal : MonoBehaviour {
 	}
 
     private void toUp(GameObject[] list ,int index) {
-        GameObject lowberObj = null;
         int previous = index - 1;
         // The previous trunk wraps around, so for index 0 it is the last one. This relies on the
         // array being ordered bottom to top in a cycle.
         if (index == 0) {
             previous = list.Length - 1;
         }
-        lowberObj = list[previous];
         list[index].transform.localPosition = list[previous].transform.localPosition + Vector3.up * spaceY;
 
     }
@@ -166,8 +162,7 @@ public class MoveTreeControal : MonoBehaviour {
             float leafY = leafHeight + getRandomHeight();
             setHighestY(leafY);
             LeafSetPos leaf = getALeaf();
-            GameObject g = leaf.gameObject;
-            g.transform.localPosition = leaf.oPos + Vector3.up * leafY;
+            leaf.transform.localPosition = leaf.oPos + Vector3.up * leafY;
             leafAddRight = !leafAddRight;
             addCoin(leaf);
         }
@@ -181,8 +176,7 @@ public class MoveTreeControal : MonoBehaviour {
             canAdd = true;
         }
         if (canAdd) {
-            GameObject c = getCoinGO();
-            c.transform.localPosition = leaf.transform.localPosition + Vector3.up * Random.Range(3f, 8f);
+            getCoinGO().transform.localPosition = leaf.transform.localPosition + Vector3.up * Random.Range(3f, 8f);
         }
     }
 
@@ -337,11 +331,10 @@ public class MoveTreeControal : MonoBehaviour {
         GameObject nextLeaf = getNextLeaf(obj);
         if (nextLeaf != null)
         {
-            GameObject g = getAThunder();
             // The thunder sits 1 to 3 units below the leaf spawned after the one that became
             // visible. If that leaf is not in the list, IndexOf returns -1 and the first leaf is
             // used.
-            g.transform.localPosition = nextLeaf.transform.localPosition - Vector3.up * Random.Range(1f, 3f);
+            getAThunder().transform.localPosition = nextLeaf.transform.localPosition - Vector3.up * Random.Range(1f, 3f);
         }
     }
 

@@ -60,8 +60,7 @@ namespace AggregationAdsSDK
 		/// </summary>
 		public static bool IsAvailable(string blockid)
 		{			
-			bool isReady =  AggregationVideoAdAndroid.IsAvailable(blockid);
-			return isReady;
+			return AggregationVideoAdAndroid.IsAvailable(blockid);
 		}
 
 		/// <summary>

@@ -64,9 +64,7 @@ namespace AggregationAdsSDK
 		
 		public  static bool IsAvailable(string blockid) {
 			
-			Boolean b = SyvezaAndroidIntface.Instance.aggregation_videoAd_isReady(blockid);
-			
-			return b;
+			return SyvezaAndroidIntface.Instance.aggregation_videoAd_isReady(blockid);
 		}
 		
 	}//end class
