@@ -78,7 +78,7 @@ public class CharacterControl : MonoBehaviour
         reStatue();
         changeStatue(CharacterStatueEnum.Init);
         transform.localPosition = new Vector3(oPosX, -6.2f, 10f);
-        gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        gameObject.transform.localEulerAngles = Vector3.zero;
     }
 
     public void restart()
@@ -95,7 +95,7 @@ public class CharacterControl : MonoBehaviour
         int animStatue = (int)m_statue;
         if (m_statue == CharacterStatueEnum.Death)
         {
-            animStatue = 0;
+            animStatue = (int)CharacterStatueEnum.Init;
         }
         anim.SetInteger("statue", animStatue);
     }
@@ -106,7 +106,7 @@ public class CharacterControl : MonoBehaviour
         {
             return;
         }
-        if (m_statue == CharacterStatueEnum.Stay || (int)m_statue == 0)
+        if (m_statue == CharacterStatueEnum.Stay || m_statue == CharacterStatueEnum.Init)
         {
             Debug.Log(Input.touchCount);
             if (Input.touchCount > 0)

@@ -27,6 +27,6 @@ public class CloudControl : MonoBehaviour
 
     private void recover()
     {
-        sprite.DOColor(new Color(255f, 255f, 255f, 255f) / 255f, 3f).SetDelay(1f);
+        sprite.DOColor(Color.white, 3f).SetDelay(1f);
     }
 }

@@ -40,7 +40,7 @@ public class UIMgr : MonoBehaviour {
 	{
         // A missing key reads as 0, so a first-time player sees the tutorial before the first
         // game.
-        if (PlayerPrefs.GetInt("KEY_SAVE_TUTORIAL", 0) == 0)
+        if (PlayerPrefs.GetInt(GameControl.KEY_SAVE_TUTORIAL, 0) == 0)
         {
             showTutorialPanel();
         }
@@ -54,7 +54,7 @@ public class UIMgr : MonoBehaviour {
     public void onGetIt() {
         // Set before starting so the tutorial is shown only once, even if the game is quit
         // mid-round.
-        PlayerPrefs.SetInt("KEY_SAVE_TUTORIAL", 1);
+        PlayerPrefs.SetInt(GameControl.KEY_SAVE_TUTORIAL, 1);
         doStart();
     }
     void doStart()
